@@ -7,7 +7,6 @@ namespace GfxUIHotKeyMenu
     using System.Collections.Generic;
     using System.Windows.Input;
     using ServiceLibrary;
-    using Win32API;
     using Microsoft.Win32;
     using System.Threading;
     using System.Drawing;
