@@ -373,10 +373,8 @@ namespace GfxUIHotKeyMenu
         void btnDisplayOption_MouseEnter(object sender, MouseEventArgs e)
         {
             tbMenuDescription.Text = Utils.LoadResource("TT_Options_UIHotkeyMgr_Display");
-            // The display option itself is unchecked here as well as the scaling option, and the
-            // S3D option is left as it is.
-            this.btnDisplayOption.IsChecked = false;
             this.btnScalingOption.IsChecked = false;
+            this.btnS3DOption.IsChecked = false;
         }
 
         /// <summary>
@@ -2621,12 +2619,11 @@ namespace GfxUIHotKeyMenu
             IsS3DOptionCurrent(ref bIsSidebySideCurrent, ref bIsTopBottomCurrent, ref bNonS3Dcurrent);
 
             //Unmask the other options. We know that the options are collapsed.            
-            if (btnDisplayOption.Visibility == System.Windows.Visibility.Collapsed)
+            if (btnDisplayOption.Visibility == System.Windows.Visibility.Collapsed && IsDisplaySwitchingMenuSupported())
                 btnDisplayOption.Visibility = System.Windows.Visibility.Visible;
-            if (btnScalingOption.Visibility == System.Windows.Visibility.Collapsed)
+            if (btnScalingOption.Visibility == System.Windows.Visibility.Collapsed && IsPanelFittingMenuSupported())
                 btnScalingOption.Visibility = System.Windows.Visibility.Visible;
-            // S3D is shown again only under the same rule the welcome page uses; Display and
-            // Scaling are shown again without checking support.
+            // Each option is shown again only under the same rule the welcome page uses.
             if (btnS3DOption.Visibility == System.Windows.Visibility.Collapsed && IsS3DSupported())
             {
                 if (bIsSidebySideCurrent || bIsTopBottomCurrent || bNonS3Dcurrent)

@@ -502,7 +502,7 @@ namespace GfxUIHotKeyMenu
             /// Must stay index-parallel with twoCharLangArray, because a registry FallBackLangID
             /// code is mapped through the same index.
             /// </summary>
-            private string[] threeCharLangArray = new string[] { "ARA", "CHT", "SKY", "SLV", "CHS", "CSY", "DAN", "NLD", "FIN", "FRA", "DEU", "ELL", "HEB", "HUN", "ITA", "JPN", "KOR", "NOR", "PLK", "RUS", "ESN", "SVE", "THA", "ENU", "PTB", "PTG", "TRK", "HRV", "ROM" };
+            private string[] threeCharLangArray = new string[] { "ARA", "CHS", "SKY", "SLV", "CHT", "CSY", "DAN", "NLD", "FIN", "FRA", "DEU", "ELL", "HEB", "HUN", "ITA", "JPN", "KOR", "NOR", "PLK", "RUS", "ESN", "SVE", "THA", "ENU", "PTB", "PTG", "TRK", "HRV", "ROM" };
 
             private struct ParentCultures
             {
