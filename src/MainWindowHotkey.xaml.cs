@@ -456,9 +456,9 @@ namespace GfxUIHotKeyMenu
                     point = new System.Drawing.Point();
                     HotkeyUIPreview.GetCursorPos(ref point);
 
-                    // In extended mode the first pass, while no current option has been found,
-                    // looks for the display under the cursor.
-                    if (currentScalingOptions == 0)
+                    // In extended mode the first pass, while no ordinal has been taken, looks
+                    // for the display under the cursor.
+                    if (!bPrimary && !bSecondary && !bTertiary)
                     {
                         nIndex = 0;
                         for (; cfgCurrent != null && nIndex < cfgCurrent.U32NumOfPaths; nIndex++)
@@ -506,8 +506,8 @@ namespace GfxUIHotKeyMenu
                     }
                     else
                     {
-                        // Once a current option is known, each ordinal is taken once to gather its
-                        // supported bits; repeated ordinals are skipped.
+                        // Once the display under the cursor is taken, each other ordinal is taken
+                        // once to gather its supported bits; repeated ordinals are skipped.
                         if (cfgCurrent.PathInfo[nIndex].EImpOrdinal == (CDisplayConfig.Imp_Ordinal)CUIImpOrdinal.UI_IMP_PRIMARY)
                         {
                             if (bPrimary)
