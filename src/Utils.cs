@@ -236,6 +236,11 @@ namespace GfxUIHotKeyMenu
                 }
             }
 
+            if (cDev.IsTV())
+            {
+                iPosition = Utils.GetBitPosition(DeviceID);
+            }
+
             if (cDev.IsDFP())
             {
                 if (0 != (_HDMIIDs & DeviceID))
@@ -331,9 +336,36 @@ namespace GfxUIHotKeyMenu
                 }
             }
 
+            if (cDev.IsTV())
+            {
+                if (!strSerialNo.Equals(string.Empty) && !(strPosition.Equals(string.Empty)))
+                {
+                    strDisplayNameWithEdid = Utils.LoadResource("TT_Options_UIHotkeyMgr_TV");
+                    strDisplayNameWithEdid = string.Format(strDisplayNameWithEdid, strPosition, strSerialNo);
+                    return strDisplayNameWithEdid;
+                }
+                else if (strPosition.Equals(string.Empty) && strSerialNo.Equals(string.Empty))
+                {
+                    strDisplayNameWithEdid = Utils.LoadResource("TT_Options_UIHotkeyMgr_TV_none");
+                    return strDisplayNameWithEdid;
+                }
+                else if (strPosition.Equals(string.Empty) && !(strSerialNo.Equals(string.Empty)))
+                {
+                    strDisplayNameWithEdid = Utils.LoadResource("TT_Options_UIHotkeyMgr_TV_e");
+                    strDisplayNameWithEdid = string.Format(strDisplayNameWithEdid, strPosition, strSerialNo);
+                    return strDisplayNameWithEdid;
+                }
+                else if (strSerialNo.Equals(string.Empty) && !(strPosition.Equals(string.Empty)))
+                {
+                    strDisplayNameWithEdid = Utils.LoadResource("TT_Options_UIHotkeyMgr_TV_n");
+                    strDisplayNameWithEdid = string.Format(strDisplayNameWithEdid, strPosition);
+                    return strDisplayNameWithEdid;
+                }
+            }
+
             if (cDev.IsDFP())
             {
-                if (0 != (_HDMIIDs & DeviceID))
+                if (0 != (_HDMIIDs & DeviceID) && 0 == ((_USBIDs | _DFPIDs) & DeviceID))
                 {
                     if (!strSerialNo.Equals(string.Empty) && !(strPosition.Equals(string.Empty)))
                     {
@@ -359,7 +391,7 @@ namespace GfxUIHotKeyMenu
                         return strDisplayNameWithEdid;
                     }
                 }
-                if (0 != (_USBIDs & DeviceID))
+                if (0 != (_USBIDs & DeviceID) && 0 == (_DFPIDs & DeviceID))
                 {
                     if (!strSerialNo.Equals(string.Empty) && !(strPosition.Equals(string.Empty)))
                     {
@@ -609,15 +641,13 @@ namespace GfxUIHotKeyMenu
                     catch (Exception e)
                     {
                         //Defaulting to english
-                        rm = System.Resources.ResourceManager.CreateFileBasedResourceManager("Gfxres.en-US", ".", null);
+                        rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(szSysdir + "/" + strFilenamewithoutCulture + ".en-US", ".", null);
                         strCurrentCulture = "en-US";
                     }
                 }
                 catch (System.Exception e)
                 {//Defaulting to english
-                    // This fallback resolves Gfxres.en-US relative to the current directory, not
-                    // the system directory.
-                    rm = System.Resources.ResourceManager.CreateFileBasedResourceManager("Gfxres.en-US", ".", null);
+                    rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(szSysdir + "/" + strFilenamewithoutCulture + ".en-US", ".", null);
                     strCurrentCulture = "en-US";
                 }
 
@@ -657,7 +687,7 @@ namespace GfxUIHotKeyMenu
                 int index = 0;
                 for (index = 0; index < twoCharLangArray.Length; index++)
                 {
-                    if (twoCharLangArray[index].Contains(parentCulture))
+                    if (parentCulture.Length > 0 && twoCharLangArray[index].Contains(parentCulture))
                     {
                         strCurrentCulture = twoCharLangArray[index];
                         returnVal = true;

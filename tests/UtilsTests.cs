@@ -16,14 +16,18 @@ namespace GfxUIHotKeyMenu.Tests
     public class UtilsTests
     {
         // The resources key of ResourceManagerClass, taken from an instance of its own.
-        private static readonly string ResourcesPath = (string)typeof(Utils.ResourceManagerClass)
-            .GetField("resourcePath", BindingFlags.NonPublic | BindingFlags.Instance)
-            .GetValue(NewResourceManager());
+        private static readonly string ResourcesPath;
 
-        // The shared resource manager opens the resources key once, when it is made, so the key
-        // must be there before any test loads a string.
+        // The strings are read from the system directory, so the build's English file is copied
+        // there, as an installation puts it, before any resource manager is made. The shared
+        // resource manager opens the resources key once, when it is made, so the key must be
+        // there before any test loads a string.
         static UtilsTests()
         {
+            File.Copy("Gfxres.en-US.resources", Environment.SystemDirectory + "/Gfxres.en-US.resources", true);
+            ResourcesPath = (string)typeof(Utils.ResourceManagerClass)
+                .GetField("resourcePath", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(NewResourceManager());
             Registry.LocalMachine.CreateSubKey(ResourcesPath).Close();
         }
 
@@ -82,13 +86,15 @@ namespace GfxUIHotKeyMenu.Tests
         [Fact]
         public void DisplayDescriptionsPickTheTemplateForPositionAndMonitorName()
         {
-            SetDisplays(0x0F00, 0x0500, 0, 0x0A00,
-                new Utils.CIntStringPair(0x0100, "TV A"), new Utils.CIntStringPair(0x0400, "TV B"));
+            SetDisplays(0x0F10, 0x0500, 0, 0x0A00,
+                new Utils.CIntStringPair(0x0100, "TV A"), new Utils.CIntStringPair(0x0400, "TV B"),
+                new Utils.CIntStringPair(0x0010, "Lounge"));
 
             Assert.Equal("Show the desktop on the Digital Television TV A.", Utils.GetDisplayNamesWithEdid(0x0100));
             Assert.Equal("Show the desktop on Digital Television 2, TV B.", Utils.GetDisplayNamesWithEdid(0x0400));
             Assert.Equal("Show the desktop on the Digital Display.", Utils.GetDisplayNamesWithEdid(0x0200));
             Assert.Equal("Show the desktop on Digital Display 2.", Utils.GetDisplayNamesWithEdid(0x0800));
+            Assert.Equal("Show the desktop on the TV Lounge.", Utils.GetDisplayNamesWithEdid(0x0010));
         }
 
         [Fact]
@@ -101,6 +107,25 @@ namespace GfxUIHotKeyMenu.Tests
             // A value that is not a string is passed over.
             WithResourcesValue("UIHotKeyDisplay", 1, () => Assert.Equal("Display", Utils.LoadResource("UIHotKeyDisplay")));
             Assert.Equal("Display", Utils.LoadResource("UIHotKeyDisplay"));
+
+            // A culture file that can't be read gives the English strings of the system directory,
+            // whatever folder the program runs in.
+            CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
+            string strFolder = Environment.CurrentDirectory;
+            string strFile = Environment.SystemDirectory + "/Gfxres.fr-FR.resources";
+            try
+            {
+                File.WriteAllText(strFile, "not a resources file");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("fr-FR");
+                Environment.CurrentDirectory = Path.GetTempPath();
+                Assert.Equal("Display", NewResourceManager().GetString("UIHotKeyDisplay"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = strFolder;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                File.Delete(strFile);
+            }
         }
 
         [Fact]
@@ -161,6 +186,10 @@ namespace GfxUIHotKeyMenu.Tests
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("sw-KE");
                 Assert.False(resourceManager.GetParentCulture(ref strCulture));
                 Assert.Equal("nb-NO", strCulture);
+
+                // The invariant culture has no parent name, which no entry may match.
+                Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+                Assert.False(resourceManager.GetParentCulture(ref strCulture));
             }
             finally
             {
