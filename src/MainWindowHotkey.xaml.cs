@@ -1259,9 +1259,10 @@ namespace GfxUIHotKeyMenu
                 // display changes would never refresh the menu.
                 IsDCInProcess = false;
             }
-            catch (Exception )
+            catch (Exception e1)
             {
                 IsDCInProcess = false;
+                Errors.ErrorMessageBox(e1.ToString(), e1);
             }
         }
 
@@ -1347,9 +1348,12 @@ namespace GfxUIHotKeyMenu
             else if (tbnonS3D.Text.Equals("") | !bIsS3DSupported)
                 btnnonS3D.Visibility = System.Windows.Visibility.Collapsed;
 
-            //Disable all options if there is no supported or capable options in playback.
+            //Return to the welcome page if there is no supported or capable options in playback.
             if (!bIsTopBottomSupported && !bIsSidebySideSupported && !bIsS3DSupported)
-                LoadWelcomePageStrings();
+            {
+                Reset(WizardBranch.welcome);
+                return;
+            }
 
             //Add event handler for events enter and leave on each of the toggle button.
             btnsidebyside.MouseEnter += new MouseEventHandler(btnsidebyside_MouseEnter);
