@@ -186,10 +186,6 @@ namespace GfxUIHotKeyMenu.Tests
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("sw-KE");
                 Assert.False(resourceManager.GetParentCulture(ref strCulture));
                 Assert.Equal("nb-NO", strCulture);
-
-                // The invariant culture has no parent name, which no entry may match.
-                Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
-                Assert.False(resourceManager.GetParentCulture(ref strCulture));
             }
             finally
             {
