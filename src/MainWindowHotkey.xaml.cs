@@ -1168,7 +1168,7 @@ namespace GfxUIHotKeyMenu
                 case WM_DISPLAYCHANGE:
                 // This private message is handled the same way as WM_DISPLAYCHANGE, so it only
                 // starts a refresh when none is pending.
-                case 0x1990:
+                case Utils.WM_SMARTFRAME_MSG:
                     // IsDCInProcess folds a burst of display-change messages into one refresh; it
                     // is cleared only by the timer tick or by a failed timer start.
                     if (!IsDCInProcess)
@@ -1188,7 +1188,7 @@ namespace GfxUIHotKeyMenu
                 // WizardBranch, so 1 opens Display, 2 Scaling, 3 S3D, and 0 or 5 the welcome page;
                 // 4 and other values reach the default case and only hide the back button if no
                 // panel is showing.
-                case (WM_USER + 39): //0x0427
+                case Utils.WM_CUIHOTKEY_RESET:
                     this.Reset((WizardBranch)(int)wParam);
                     break;
 
@@ -2467,10 +2467,10 @@ namespace GfxUIHotKeyMenu
 
                 // The hotkey host is found by its class and window name; if it is not running,
                 // nothing is posted but the menu still closes.
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd && 0 != iControlIndex)
-                    NativeMethods.PostMessageW((int)hWnd, WM_USER + 40, 0, (int)iControlIndex);
+                    NativeMethods.PostMessageW((int)hWnd, Utils.WM_CUI_HOTKEY_DISPLAY, 0, iControlIndex);
 
                 // Closing the window after posting makes each choice a single action.
                 if (null != wndHotKeyMenu)
@@ -2486,7 +2486,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_S3D_SIDE_BY_SIDE, 0, 0);
@@ -2504,7 +2504,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_S3D_TOP_BOTTOM, 0, 0);
@@ -2522,7 +2522,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_S3D_NONS3D, 0, 0);
@@ -2544,7 +2544,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_SCALING_CENTRE, 0, 0);
@@ -2563,7 +2563,7 @@ namespace GfxUIHotKeyMenu
 
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_SCALING_FS, 0, 0);
@@ -2581,7 +2581,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_SCALING_MDS, 0, 0);
@@ -2599,7 +2599,7 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                IntPtr hWnd = NativeMethods.FindWindowW("HkClass", "HkWndName");
+                IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
                 if (0 != (int)hWnd)
                     NativeMethods.PostMessageW((int)hWnd, WM_CUI_SCALING_MAS, 0, 0);
