@@ -999,9 +999,9 @@ namespace GfxUIHotKeyMenu
                                 //Bug-28537 - check for LFP devices (eDP or MIPI)
                                 || (cfgCurrent.PathInfo[nIndex].TargetDevice.IsLFP() && s3dCaps.S3DModelist[i].U32RefreshRate == Convert.ToUInt32(cfgCurrent.PathInfo[nIndex].currentMode.U16RefreshRate)))
                             {
-                                if ((s3dCaps.S3DModelist[i].U32GFXS3DFormats & (uint)TOP_BOTTOM) != 0)
+                                if ((s3dCaps.S3DModelist[i].U32GFXS3DFormats & TOP_BOTTOM) != 0)
                                     bIsTopBottomSupported = true;
-                                if ((s3dCaps.S3DModelist[i].U32GFXS3DFormats & (uint)SIDE_BY_SIDE) != 0)
+                                if ((s3dCaps.S3DModelist[i].U32GFXS3DFormats & SIDE_BY_SIDE) != 0)
                                     bIsSidebySideSupported = true;
 
                                 // The search ends at the first matching mode that has either
@@ -1039,7 +1039,7 @@ namespace GfxUIHotKeyMenu
                 int nIndex;
                 // Only the first three entries of DispCfg are checked; one S3D-capable device is
                 // enough.
-                for (nIndex = 0; nIndex < 3; nIndex++)  // We want S3D to be enabled on only 1 monitor.
+                for (nIndex = 0; nIndex < Utils.MAX_ACTIVE_DISPLAYS; nIndex++)  // We want S3D to be enabled on only 1 monitor.
                 {
                     CDisplayConfig.CS3DCaps s3dCaps = new CDisplayConfig.CS3DCaps();
                     s3dCaps.DisplayDev.U32DeviceID = Cfg.DispCfg[nIndex].DisplayDev.U32DeviceID;
@@ -2173,7 +2173,7 @@ namespace GfxUIHotKeyMenu
             btnScalingCentre.Visibility = System.Windows.Visibility.Collapsed;
             // Bit 0x01 is Centre, 0x02 Full Screen, 0x04 Maintain Aspect Ratio and 0x40 Maintain
             // Display Scaling; the GotFocus and MouseEnter handlers test the same bits.
-            if (0 != (0x01u & supportedScalingOptions))
+            if (0 != (Utils.AS_CENTER & supportedScalingOptions))
             {
                 tbScalingCentre.Text = Utils.LoadResource("CentreScaling");
                 btnScalingCentre.Visibility = System.Windows.Visibility.Visible;
@@ -2182,7 +2182,7 @@ namespace GfxUIHotKeyMenu
             }
 
             btnScalingFullScreen.Visibility = System.Windows.Visibility.Collapsed;
-            if (0 != (0x02u & supportedScalingOptions))
+            if (0 != (Utils.AS_FULLSCREEN & supportedScalingOptions))
             {
                 tbScalingFullScreen.Text = Utils.LoadResource("FullScreenScaling");
                 btnScalingFullScreen.Visibility = System.Windows.Visibility.Visible;
@@ -2191,7 +2191,7 @@ namespace GfxUIHotKeyMenu
             }
 
             btnScalingdisplay.Visibility = System.Windows.Visibility.Collapsed;
-            if (0 != (0x40u & supportedScalingOptions))
+            if (0 != (Utils.AS_MDS & supportedScalingOptions))
             {
                 tbScalingdisplay.Text = Utils.LoadResource("MaintainDisplayScalingOption");
                 btnScalingdisplay.Visibility = System.Windows.Visibility.Visible;
@@ -2200,7 +2200,7 @@ namespace GfxUIHotKeyMenu
             }
 
             btnScalingAspect.Visibility = System.Windows.Visibility.Collapsed;
-            if (0 != (0x04u & supportedScalingOptions))
+            if (0 != (Utils.AS_MAS & supportedScalingOptions))
             {
                 tbScalingAspect.Text = Utils.LoadResource("MaintainAspectRatioScaling");
                 btnScalingAspect.Visibility = System.Windows.Visibility.Visible;
@@ -2257,11 +2257,11 @@ namespace GfxUIHotKeyMenu
             {
                 // A button for the current scaling mode stays checked; only buttons for options
                 // that are not current are cleared.
-                if (0 == (currentScalingOptions & 0x01u))
+                if (0 == (currentScalingOptions & Utils.AS_CENTER))
                     this.btnScalingCentre.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x02u))
+                if (0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                     this.btnScalingFullScreen.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x40u))
+                if (0 == (currentScalingOptions & Utils.AS_MDS))
                     this.btnScalingdisplay.IsChecked = false;
             }
         }
@@ -2270,11 +2270,11 @@ namespace GfxUIHotKeyMenu
         {
             if (btnScalingdisplay.IsTabStop)
             {
-                if (0 == (currentScalingOptions & 0x01u))
+                if (0 == (currentScalingOptions & Utils.AS_CENTER))
                     this.btnScalingCentre.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x02u))
+                if (0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                     this.btnScalingFullScreen.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x04u))
+                if (0 == (currentScalingOptions & Utils.AS_MAS))
                     this.btnScalingAspect.IsChecked = false;
             }
         }
@@ -2283,11 +2283,11 @@ namespace GfxUIHotKeyMenu
         {
             if (btnScalingFullScreen.IsTabStop)
             {
-                if (0 == (currentScalingOptions & 0x01u))
+                if (0 == (currentScalingOptions & Utils.AS_CENTER))
                     this.btnScalingCentre.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x04u))
+                if (0 == (currentScalingOptions & Utils.AS_MAS))
                     this.btnScalingAspect.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x40u))
+                if (0 == (currentScalingOptions & Utils.AS_MDS))
                     this.btnScalingdisplay.IsChecked = false;
             }
         }
@@ -2296,11 +2296,11 @@ namespace GfxUIHotKeyMenu
         {
             if (btnScalingCentre.IsTabStop)
             {
-                if (0 == (currentScalingOptions & 0x04u))
+                if (0 == (currentScalingOptions & Utils.AS_MAS))
                     this.btnScalingAspect.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x40u))
+                if (0 == (currentScalingOptions & Utils.AS_MDS))
                     this.btnScalingdisplay.IsChecked = false;
-                if (0 == (currentScalingOptions & 0x02u))
+                if (0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                     this.btnScalingFullScreen.IsChecked = false;
             }
         }
@@ -2338,11 +2338,11 @@ namespace GfxUIHotKeyMenu
         void btnScalingCentre_MouseEnter(object sender, MouseEventArgs e)
         {
             tbMenuDescription.Text = Utils.LoadResource("TT_Options_UIHotkeyMgr_Centre");
-            if(0 == (currentScalingOptions & 0x04u))
+            if(0 == (currentScalingOptions & Utils.AS_MAS))
                     this.btnScalingAspect.IsChecked = false;              
-            if(0 == (currentScalingOptions & 0x40u))
+            if(0 == (currentScalingOptions & Utils.AS_MDS))
                     this.btnScalingdisplay.IsChecked = false;
-            if(0 == (currentScalingOptions & 0x02u))
+            if(0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                     this.btnScalingFullScreen.IsChecked = false;
         }
 
@@ -2357,11 +2357,11 @@ namespace GfxUIHotKeyMenu
         void btnScalingFullScreen_MouseEnter(object sender, MouseEventArgs e)
         {
             tbMenuDescription.Text = Utils.LoadResource("TT_Options_UIHotkeyMgr_FS");
-            if (0 == (currentScalingOptions & 0x01u))
+            if (0 == (currentScalingOptions & Utils.AS_CENTER))
                 this.btnScalingCentre.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x04u))
+            if (0 == (currentScalingOptions & Utils.AS_MAS))
                 this.btnScalingAspect.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x40u))
+            if (0 == (currentScalingOptions & Utils.AS_MDS))
                 this.btnScalingdisplay.IsChecked = false;
         }
 
@@ -2374,11 +2374,11 @@ namespace GfxUIHotKeyMenu
         void btnScalingdisplay_MouseEnter(object sender, MouseEventArgs e)
         {
             tbMenuDescription.Text = Utils.LoadResource("TT_Options_UIHotkeyMgr_MDS");
-            if (0 == (currentScalingOptions & 0x01u))
+            if (0 == (currentScalingOptions & Utils.AS_CENTER))
                 this.btnScalingCentre.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x04u))
+            if (0 == (currentScalingOptions & Utils.AS_MAS))
                 this.btnScalingAspect.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x02u))
+            if (0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                 this.btnScalingFullScreen.IsChecked = false;
         }
 
@@ -2391,11 +2391,11 @@ namespace GfxUIHotKeyMenu
         void btnScalingAspect_MouseEnter(object sender, MouseEventArgs e)
         {
             tbMenuDescription.Text = Utils.LoadResource("TT_Options_UIHotkeyMgr_MAS");
-            if (0 == (currentScalingOptions & 0x01u))
+            if (0 == (currentScalingOptions & Utils.AS_CENTER))
                 this.btnScalingCentre.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x02u))
+            if (0 == (currentScalingOptions & Utils.AS_FULLSCREEN))
                 this.btnScalingFullScreen.IsChecked = false;
-            if (0 == (currentScalingOptions & 0x40u))
+            if (0 == (currentScalingOptions & Utils.AS_MDS))
                 this.btnScalingdisplay.IsChecked = false;
         }
 
