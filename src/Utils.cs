@@ -572,7 +572,7 @@ namespace GfxUIHotKeyMenu
                 string strFilenamewithoutCulture = "Gfxres";
                 // The file lookup order is: UI culture, then the system default language, then the
                 // registry FallBackLangID, then the parent culture, then en-US.
-                strCurrentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture.Name.ToString();
+                strCurrentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
                 //For Chinese Hong Kong return string for Chinese Taiwan.
                 if (strCurrentCulture == "zh-HK") { strCurrentCulture = "zh-TW"; }
                 System.Text.StringBuilder szSysdir = new System.Text.StringBuilder(260);
@@ -587,8 +587,7 @@ namespace GfxUIHotKeyMenu
 
                     if (!fExists)
                     {
-                        System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(Win32API.GetSystemDefaultLangID());
-                        strCurrentCulture = ci.Name.ToString();
+                        strCurrentCulture = new System.Globalization.CultureInfo(Win32API.GetSystemDefaultLangID()).Name;
                         strFilenamewithoutExt = szSysdir + "/" + strFilenamewithoutCulture + "." + strCurrentCulture;
                     }
                     fExists = (System.IO.File.Exists(strFilenamewithoutExt + ".resources"));
@@ -681,7 +680,7 @@ namespace GfxUIHotKeyMenu
             /// </summary>
             public bool GetParentCulture(ref string strCurrentCulture)
             {
-                string parentCulture = Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString();
+                string parentCulture = Thread.CurrentThread.CurrentUICulture.Parent.Name;
                 bool returnVal = false;
                 //Check two letter language array to determine correct language
                 int index = 0;
