@@ -1513,7 +1513,7 @@ namespace GfxUIHotKeyMenu
                     }
 
                     CEDID.CEDID_V1_Block EDIDBlock = new CEDID.CEDID_V1_Block();
-                    EDIDBlock.DsiplayDev.U32DeviceID = (uint)(1 << i);
+                    EDIDBlock.DisplayDev.U32DeviceID = (uint)(1 << i);
 
                     if (pEDID.GetEDIDBlock(ref EDIDBlock))
                     {

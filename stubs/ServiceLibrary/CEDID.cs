@@ -6,7 +6,7 @@ namespace ServiceLibrary
     {
         public class CEDID_V1_Block
         {
-            public CDevice DsiplayDev = new CDevice();
+            public CDevice DisplayDev = new CDevice();
             internal string strMonitorName = string.Empty;
 
             public string MonitorName()
@@ -20,7 +20,7 @@ namespace ServiceLibrary
         /// </summary>
         public bool GetEDIDBlock(ref CEDID_V1_Block block)
         {
-            Display display = DisplayFile.Find(block.DsiplayDev.U32DeviceID);
+            Display display = DisplayFile.Find(block.DisplayDev.U32DeviceID);
             if (null == display)
             {
                 return false;
