@@ -66,7 +66,7 @@ namespace GfxUIHotKeyMenu
         public static extern IntPtr CreateDC(string lpszDriver, string lpszDevice, string lpszOutput, string lpInitData);
 
         [DllImport("user32.dll")]
-        public static extern int GetSystemMetrics(int abc);
+        public static extern int GetSystemMetrics(int nIndex);
 
         [DllImport("gdi32.dll")]
         public static extern IntPtr CreateCompatibleBitmap(IntPtr hdc, int nWidth, int nHeight);
@@ -89,16 +89,16 @@ namespace GfxUIHotKeyMenu
         public static extern IntPtr GetDesktopWindow();
 
         [DllImport("user32.dll")]
-        public static extern IntPtr GetDC(IntPtr ptr);
+        public static extern IntPtr GetDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
-        public static extern IntPtr GetWindowDC(Int32 ptr);
+        public static extern IntPtr GetWindowDC(Int32 hWnd);
 
         [DllImport("gdi32.dll")]
         public static extern IntPtr DeleteDC(IntPtr hDc);
 
         [DllImport("gdi32.dll")]
-        public static extern IntPtr DeleteObject(IntPtr hDc);
+        public static extern IntPtr DeleteObject(IntPtr hObject);
 
         [DllImport("gdi32.dll")]
         public static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int wDest, int hDest, IntPtr hdcSource, int xSrc, int ySrc, int RasterOp);
