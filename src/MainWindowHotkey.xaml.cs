@@ -25,9 +25,9 @@ namespace GfxUIHotKeyMenu
         // Defines maximum displays the OS could support.
         public const int MAX_ACTIVE_DISPLAYS = 4;
         // Defines the maximum number of supported UI options.
-        public const int MAX_UI_OPTOINS_SUPPORTED = MAX_ACTIVE_DISPLAYS;
+        public const int MAX_UI_OPTIONS_SUPPORTED = MAX_ACTIVE_DISPLAYS;
         // Defines the maximum number of UI Options to be displayed.
-        public const int MAX_UI_OPTOINS_DISPLAY = MAX_ACTIVE_DISPLAYS + 2;
+        public const int MAX_UI_OPTIONS_DISPLAY = MAX_ACTIVE_DISPLAYS + 2;
 
         // This part of code represents the main display page dialog.
         // 'wndHotKeyMenu' is the instance of MainWindowHotkey.It represents the main display page.
@@ -57,7 +57,7 @@ namespace GfxUIHotKeyMenu
         public const int SIDE_BY_SIDE = 0x0080;
 
         // THE INSTANCE OF THE 'MainWindowHotkey.xaml' page representing the main display page dialog.
-        public static MainWindowHotkey myP = null;
+        public static MainWindowHotkey mainWindow = null;
 
         // Defines the set of wizard branches, each of which hold the UI displays associated with them.
         public enum WizardBranch
@@ -731,7 +731,7 @@ namespace GfxUIHotKeyMenu
         {
             List<UInt32> DeviceIds = new List<uint>();
             CDevice pDevice = new CDevice();
-            CDisplayConfig.CDeviceInfo decInfo = new CDisplayConfig.CDeviceInfo();
+            CDisplayConfig.CDeviceInfo devInfo = new CDisplayConfig.CDeviceInfo();
             CDisplayConfig.CSystemConfig cfg = new CDisplayConfig.CSystemConfig();
             CDisplayConfig cDisplayConfig = new CDisplayConfig();
             Boolean bSysConfig = false, bgetAvailableDevices = false;
@@ -758,23 +758,23 @@ namespace GfxUIHotKeyMenu
 
                             if (0 != bitsAnd)
                             {
-                                decInfo.DisplayDev.U32DeviceID = (UInt32)bitsSet;
-                                if (decInfo != null)
+                                devInfo.DisplayDev.U32DeviceID = (UInt32)bitsSet;
+                                if (devInfo != null)
                                 {
-                                    Boolean bGetDispDevInfos = cDisplayConfig.GetDisplayDeviceInfo(ref decInfo);
+                                    Boolean bGetDispDevInfos = cDisplayConfig.GetDisplayDeviceInfo(ref devInfo);
                                     if (bGetDispDevInfos)
-                                        if (IsHDMI == decInfo.bIsHDMIDevice)
+                                        if (IsHDMI == devInfo.bIsHDMIDevice)
                                         {
                                             // Only the four DFP bits 0x0100 to 0x0800 are
                                             // reported; an HDMI or non-HDMI match on any other bit
                                             // is left out.
-                                            if ((decInfo.DisplayDev.U32DeviceID & 0x0100u) != 0)
+                                            if ((devInfo.DisplayDev.U32DeviceID & 0x0100u) != 0)
                                                 DeviceIds.Add(0x0100u);
-                                            else if ((decInfo.DisplayDev.U32DeviceID & 0x0200u) != 0)
+                                            else if ((devInfo.DisplayDev.U32DeviceID & 0x0200u) != 0)
                                                 DeviceIds.Add(0x0200u);
-                                            else if ((decInfo.DisplayDev.U32DeviceID & 0x0400u) != 0)
+                                            else if ((devInfo.DisplayDev.U32DeviceID & 0x0400u) != 0)
                                                 DeviceIds.Add(0x0400u);
-                                            else if ((decInfo.DisplayDev.U32DeviceID & 0x0800u) != 0)
+                                            else if ((devInfo.DisplayDev.U32DeviceID & 0x0800u) != 0)
                                                 DeviceIds.Add(0x0800u);
                                         }
                                 }
@@ -1062,8 +1062,9 @@ namespace GfxUIHotKeyMenu
         /// <param name="e"></param>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // The static myP points at the live window so other code can reach it after load.
-            myP = this;
+            // The static mainWindow points at the live window so other code can reach it after
+            // load.
+            mainWindow = this;
             this.Reset(this.selectedWizardBranch);
 
             IntPtr pTopWindHandle = ((HwndSource)HwndSource.FromVisual((Window)sender)).Handle;
@@ -2414,63 +2415,63 @@ namespace GfxUIHotKeyMenu
         {
             try
             {
-                int iControlIndex = 0;
+                int iDeviceID = 0;
 
                 ToggleButton pButton = sender as ToggleButton;
 
                 // Each button's value is the same single bit of the device mask used when
                 // LoadDisplayPage made the button visible.
                 if (pButton == btnDisplay1)
-                    iControlIndex = 0x0001;//as there is no btnDisplay0
+                    iDeviceID = 0x0001;//as there is no btnDisplay0
                 else if (pButton == btnDisplay2)
-                    iControlIndex = 0x0002; 
+                    iDeviceID = 0x0002; 
                 else if (pButton == btnDisplay3)
-                    iControlIndex = 0x0004; 
+                    iDeviceID = 0x0004; 
                 else if (pButton == btnDisplay4)
-                    iControlIndex = 0x0008; 
+                    iDeviceID = 0x0008; 
                 else if (pButton == btnDisplay5)
-                    iControlIndex = 0x0010; 
+                    iDeviceID = 0x0010; 
                 else if (pButton == btnDisplay6)
-                    iControlIndex = 0x0020; 
+                    iDeviceID = 0x0020; 
                 else if (pButton == btnDisplay7)
-                    iControlIndex = 0x0040; 
+                    iDeviceID = 0x0040; 
                 else if (pButton == btnDisplay8)
-                    iControlIndex = 0x0080; 
+                    iDeviceID = 0x0080; 
                 else if (pButton == btnDisplay9)
-                    iControlIndex = 0x0100; 
+                    iDeviceID = 0x0100; 
                 else if (pButton == btnDisplay10)
-                    iControlIndex = 0x0200; 
+                    iDeviceID = 0x0200; 
                 else if (pButton == btnDisplay11)
-                    iControlIndex = 0x0400; 
+                    iDeviceID = 0x0400; 
                 else if (pButton == btnDisplay12)
-                    iControlIndex = 0x0800;
+                    iDeviceID = 0x0800;
                 else if (pButton == btnDisplay13)
-                    iControlIndex = 0x1000;
+                    iDeviceID = 0x1000;
                 else if (pButton == btnDisplay14)
-                    iControlIndex = 0x2000;
+                    iDeviceID = 0x2000;
                 else if (pButton == btnDisplay15)
-                    iControlIndex = 0x4000;
+                    iDeviceID = 0x4000;
                 else if (pButton == btnDisplay16)
-                    iControlIndex = 0x8000;
+                    iDeviceID = 0x8000;
                 else if (pButton == btnDisplay17)
-                    iControlIndex = 0x10000;
+                    iDeviceID = 0x10000;
                 else if (pButton == btnDisplay18)
-                    iControlIndex = 0x20000;
+                    iDeviceID = 0x20000;
                 else if (pButton == btnDisplay19)
-                    iControlIndex = 0x40000;
+                    iDeviceID = 0x40000;
                 else if (pButton == btnDisplay20)
-                    iControlIndex = 0x80000;
+                    iDeviceID = 0x80000;
                 else if (pButton == btnDisplay21)
-                    iControlIndex = 0x100000;
+                    iDeviceID = 0x100000;
                 else if (pButton == btnDisplay22)
-                    iControlIndex = 0x200000;
+                    iDeviceID = 0x200000;
 
                 // The hotkey host is found by its class and window name; if it is not running,
                 // nothing is posted but the menu still closes.
                 IntPtr hWnd = NativeMethods.FindWindowW(Utils.SZHKWNDCLASS, Utils.SZHKWNDNAME);
 
-                if (0 != (int)hWnd && 0 != iControlIndex)
-                    NativeMethods.PostMessageW((int)hWnd, Utils.WM_CUI_HOTKEY_DISPLAY, 0, iControlIndex);
+                if (0 != (int)hWnd && 0 != iDeviceID)
+                    NativeMethods.PostMessageW((int)hWnd, Utils.WM_CUI_HOTKEY_DISPLAY, 0, iDeviceID);
 
                 // Closing the window after posting makes each choice a single action.
                 if (null != wndHotKeyMenu)
