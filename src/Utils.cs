@@ -198,16 +198,16 @@ namespace GfxUIHotKeyMenu
         public static int GetBitPosition(uint dwDevice)
         {
             int nBitIndex = 0;
-            UInt32 dwTestStop = 0x1111;
+            UInt32 dwTestMask = 0x1111;
             for (nBitIndex = 0; nBitIndex < MAX_DFP_SUPPORTED; nBitIndex++)
             {
-                if (0 != (dwDevice & dwTestStop))
+                if (0 != (dwDevice & dwTestMask))
                 {
                     return ((nBitIndex + 1));
                 }
                 else
                 {
-                    dwTestStop = dwTestStop << 1;
+                    dwTestMask = dwTestMask << 1;
                 }
             }
             return (-1);
